@@ -11,6 +11,9 @@ using Spine;
 /// </summary>
 public class Character : ChainableScript
 {
+    /// <summary>Indexes into actions: 0 idle, 1 walk, 2 happy, 3 sad.</summary>
+    public enum Action { IDLE, WALK, HAPPY, SAD }
+
     SkeletonAnimation skan;
     public Coordinator coord;
     bool clear = true;

@@ -99,9 +99,7 @@ public class Storytelling : MonoBehaviour {
 					fullText = text;
 				} else {
 					string text2 = text.Substring(0,found+3);
-					// This pads with the default line count, not forceLines, so the comparison
-					// below matches only when no padding was needed.
-					string text3 = Global.checkText(text2);
+					string text3 = Global.checkText(text2,forceLines);
 					if (dialog.text == text3) {
 						fullText = text;
 					} else {

@@ -73,8 +73,20 @@ namespace UnityEngine.UI
         }
     }
 
+    /// <summary>What is typed, or set, also shows in its textComponent.</summary>
     public class InputField : Selectable
     {
-        public string text = "";
+        public Text textComponent;
+        [SerializeField] string typed = "";
+
+        public string text
+        {
+            get { return typed; }
+            set
+            {
+                typed = value ?? "";
+                if (textComponent) textComponent.text = typed;
+            }
+        }
     }
 }

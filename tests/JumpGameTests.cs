@@ -15,9 +15,12 @@ public class JumpGameTests : SceneTest
         GameObject p = game.player = Make("Player", null, typeof(Rigidbody2D), typeof(Collider2D), typeof(PlataPlayer));
         skan = Skeleton(p, 1f, "idle", "walk_raj", "jump_raj", "glow_raj", "walk_meera", "jump_meera", "glow_meera");
         rb = p.GetComponent<Rigidbody2D>();
-        (p.GetComponent<PlataPlayer>().coord, p.GetComponent<PlataPlayer>().enabled) = (game, false);
+        p.GetComponent<PlataPlayer>().coord = game;
+        p.GetComponent<PlataPlayer>().enabled = false;
         WalkIn walk = p.AddComponent<WalkIn>();
-        (walk.target, walk.speed, walk.enabled) = (2, 4, false);
+        walk.target = 2;
+        walk.speed = 4;
+        walk.enabled = false;
         p.AddComponent<PickAnimation>().then = new ChainableScript[] { walk };
         game.jump = MakeSound("jump");
         game.notes = MakeSounds("note", 3);
@@ -27,7 +30,8 @@ public class JumpGameTests : SceneTest
     PlataArea Area(string tag)
     {
         PlataArea area = Make(tag, null, typeof(Collider2D)).AddComponent<PlataArea>();
-        (area.gameObject.tag, area.coord) = (tag, game);
+        area.gameObject.tag = tag;
+        area.coord = game;
         return area;
     }
 
@@ -44,11 +48,17 @@ public class JumpGameTests : SceneTest
         Host.Build(() =>
         {
             Build();
-            (floor, block, finish) = (Area("Floor"), Area("Obstacle"), Area("Finish"));
+            floor = Area("Floor");
+            block = Area("Obstacle");
+            finish = Area("Finish");
             pickup = Area("Pickup").gameObject.AddComponent<PlataPickup>();
-            (pickup.transform.position, pickup.wobble, pickup.glow) = (Vector3.up, 0.5f, Add<SpriteRenderer>("Glow", pickup.transform));
+            pickup.transform.position = Vector3.up;
+            pickup.wobble = 0.5f;
+            pickup.glow = Add<SpriteRenderer>("Glow", pickup.transform);
             cam = Make("Camera", null, typeof(Camera)).AddComponent<PlataCamera>();
-            (cam.target, cam.leftLimit, cam.rightLimit) = (game.player.transform, 3, 20);
+            cam.target = game.player.transform;
+            cam.leftLimit = 3;
+            cam.rightLimit = 20;
             cam.area = floor.gameObject.AddComponent<SpriteRenderer>();
             cam.area.bounds = new Bounds(new Vector3(15, 0), new Vector3(30, 1));
         });

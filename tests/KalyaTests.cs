@@ -18,9 +18,11 @@ public class KalyaTests : SceneTest
         ch.actions = new[] { "idle", "pungi", "happy", "sad" };
         Add<ParticleSystem>("Notes", p8.player);
         WalkIn walk = p8.player.gameObject.AddComponent<WalkIn>();
-        (walk.target, walk.coord) = (2, p8);
+        walk.target = 2;
+        walk.coord = p8;
         CharacterInteraction ci = p8.player.gameObject.AddComponent<CharacterInteraction>();
-        (ci.coord, ci.enabled) = (p8, false);
+        ci.coord = p8;
+        ci.enabled = false;
         p8.khalia = Skeleton(Make("Kalya"), 1f, "idle", "play");
         p8.khalia.startingAnimation = "idle";
         p8.khalia.startingLoop = true;

@@ -20,22 +20,33 @@ public class RiverTests : SceneTest
         WalkIn in1 = player.AddComponent<WalkIn>();
         WalkIn2 in2 = player.AddComponent<WalkIn2>();
         hc.player = player.AddComponent<Character>();
-        (hc.player.actions, hc.player.enabled) = (new[] { "idle", "surprised" }, false);
-        (in1.target, in1.coord, in1.then) = (1, hc, new ChainableScript[] { in2 });
-        (in2.target, in2.coord, in2.then, in2.enabled) = (2, hc, new ChainableScript[] { hc.player }, false);
+        hc.player.actions = new[] { "idle", "surprised" };
+        hc.player.enabled = false;
+        in1.target = 1;
+        in1.coord = hc;
+        in1.then = new ChainableScript[] { in2 };
+        in2.target = 2;
+        in2.coord = hc;
+        in2.then = new ChainableScript[] { hc.player };
+        in2.enabled = false;
 
         GameObject snake = Make("Snake");
         snake.transform.position = new Vector3(7, 0);
         Skeleton(snake, 1f, "walk", "idle", "glow");
         WalkIn in3 = snake.AddComponent<WalkIn>();
         hc.snake = snake.AddComponent<P6_Snake>();
-        (in3.target, in3.coord, in3.then, hc.snake.coord, hc.snake.enabled) = (4, hc, new ChainableScript[] { hc.snake }, hc, false);
+        in3.target = 4;
+        in3.coord = hc;
+        in3.then = new ChainableScript[] { hc.snake };
+        hc.snake.coord = hc;
+        hc.snake.enabled = false;
 
         hc.hati = Skeleton(Make("Hati"), 1f, "idle");
         hc.hati.gameObject.SetActive(false);
         text = Add<Text>("Text");
         hc.teller = text.gameObject.AddComponent<Storytelling>();
-        (hc.teller.page, hc.teller.showHalves) = (5, true);
+        hc.teller.page = 5;
+        hc.teller.showHalves = true;
         hc.asrc = MakeSound("splash");
         hc.sounds = MakeSounds("voice", 2);
         hc.plsc = Hint();

@@ -16,7 +16,6 @@ namespace UnityEngine
             UnityEngine.Microphone.Reset();
             Input.queued.Clear();
             Input.EndFrame();
-            Input.touches.Clear();
             Input.axes.Clear();
             Input.mousePosition = Vector3.zero;
             Screen.screenWidth = 1280;
@@ -65,12 +64,6 @@ namespace UnityEngine
         }
 
         public static void MousePosition(Vector3 position) { Input.mousePosition = position; }
-
-        public static void Touches(params Touch[] touches)
-        {
-            Input.touches.Clear();
-            Input.touches.AddRange(touches);
-        }
 
         public static void Axis(string name, float value) { Input.axes[name] = value; }
 

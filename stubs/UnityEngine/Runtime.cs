@@ -12,9 +12,9 @@ namespace UnityEngine
         public static float deltaTime { get { return Engine.deltaTime; } }
     }
 
-    public enum KeyCode { None, Escape, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { Escape, LeftArrow, RightArrow, UpArrow, DownArrow }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {
@@ -45,8 +45,8 @@ namespace UnityEngine
         public static bool simulateMouseWithTouches { get; set; } = true;
         public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration { get; internal set; }
-        public static Gyroscope gyro { get; internal set; } = new Gyroscope();
-        public static Compass compass { get; internal set; } = new Compass();
+        public static Gyroscope gyro { get; } = new Gyroscope();
+        public static Compass compass { get; } = new Compass();
 
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
@@ -82,7 +82,7 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { LandscapeLeft = 3 }
 
     public struct Resolution
     {
@@ -138,7 +138,7 @@ namespace UnityEngine
         }
     }
 
-    public enum UserAuthorization { WebCam = 1, Microphone = 2 }
+    public enum UserAuthorization { Microphone = 2 }
 
     public static class Application
     {

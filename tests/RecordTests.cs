@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Scenes;
@@ -21,7 +22,11 @@ public class RecordTests : SceneTest
         Host.Step();
         Global.record = true;
         RecordManager.Check("1Story");
+        return VisitPage(limit);
+    }
 
+    static Record VisitPage(int limit = 60)
+    {
         Record record = null;
         Host.Build(() =>
         {
@@ -103,15 +108,20 @@ public class RecordTests : SceneTest
     }
 
     [Fact]
-    public void APageWithAFileLoadsAndPlaysItAndThePanelSilencesOrReloadsIt()
+    public void ASavedRecordingIsLoadedAndPlayedOnTheNextVisitAndThePanelSilencesOrReloadsIt()
     {
-        AudioClip saved = AudioClip.Create("take", Rate / 2, 1, Rate, false);
-        var samples = new float[Rate / 2];
-        for (int i = 0; i < samples.Length; i++) samples[i] = (float)System.Math.Sin(i / 10.0) * 0.8f;
-        saved.SetData(samples, 0);
-        Assert.True(SavWav.Save(PagePath, saved));
-
         Record record = RecordPage();
+        record.NextPhase();
+        Host.Run(0.5f);
+        record.NextPhase();
+        AudioClip recorded = record.GetComponent<AudioSource>().clip;
+        var samples = new float[recorded.samples];
+        recorded.GetData(samples, 0);
+        record.Save();
+
+        SceneManager.LoadScene("Page2");
+        Host.Step();
+        record = VisitPage();
         Host.Step();
         Assert.False(record.button.activeSelf);
         Assert.True(record.audioMaster.gameObject.activeSelf);
@@ -121,7 +131,7 @@ public class RecordTests : SceneTest
         var loaded = new float[playback.clip.samples];
         playback.clip.GetData(loaded, 0);
         Assert.Equal(samples.Length, loaded.Length);
-        for (int i = 0; i < samples.Length; i += 997) Assert.Equal(samples[i], loaded[i], 3);
+        for (int i = 0; i < samples.Length; i += 97) Assert.Equal(samples[i], loaded[i], 3);
 
         record.audioMaster.ToggleNarration();
         Assert.False(playback.isPlaying);

@@ -67,7 +67,7 @@ public class ARExperienceTests : SceneTest
         Assert.Contains(played, entity.animations);
         Assert.Equal(Color.white, entity.platform.material.color);
         Assert.True(entity.boing.isPlaying);
-        Assert.True(entity.sounds.GetComponent<AudioSource>().isPlaying);
+        Assert.True(Source(entity.sounds).isPlaying);
 
         Host.Run(1.1f);
         Assert.Equal(played, entity.skeleton.AnimationName);

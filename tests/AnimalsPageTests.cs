@@ -5,8 +5,6 @@ using static Scenes;
 
 public class AnimalsPageTests : SceneTest
 {
-    static string Anim(Component c) { return c.GetComponentInChildren<SkeletonAnimation>().AnimationName; }
-
     [Fact]
     public void AfterTheOpeningADragMakesTheAnimalOnThePointersSideDanceAndBothSidesLightTheHint()
     {
@@ -46,7 +44,7 @@ public class AnimalsPageTests : SceneTest
         ac.character.SendMessage("OnMouseDown");
         Assert.All(ac.animals, a => Assert.Equal("glow", Anim(a)));
 
-        AudioSource animalSource = ac.animalSounds.GetComponent<AudioSource>();
+        AudioSource animalSource = Source(ac.animalSounds);
         Host.MousePosition(new Vector3(100, 300, 0));
         Host.Step();
         Assert.Equal("dance", Anim(ac.animals[0]));

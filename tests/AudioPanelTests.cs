@@ -61,9 +61,4 @@ public class AudioPanelTests : SceneTest
         Assert.False(narration.mute);
         Assert.Same(am.state[2], am.narrationButton.sprite);
     }
-
-    static AudioSource Source(Component owner)
-    {
-        return owner.GetComponent<AudioSource>();
-    }
 }

@@ -16,7 +16,6 @@ public class EndingPagesTests : SceneTest
         return skan;
     }
 
-    static AudioSource Voice(Sounds sounds) { return sounds.GetComponent<AudioSource>(); }
 
     void Build() => Host.Build(() =>
     {
@@ -33,22 +32,22 @@ public class EndingPagesTests : SceneTest
     });
 
     [Fact]
-    public void Page11PlaysMeerasPartThenClearsAndTheEndStartsInEnglishOffsetWithTheVoice()
+    public void Page11PlaysMeerasPartThenClearsAndTheEndStartsInEnglishOffsetWithTheSource()
     {
         Build();
         Host.Run(0.1f);
         Assert.Equal("page11_meera", p11.skan.AnimationName);
         Assert.False(p11.skan.state.GetCurrent(0).Loop);
-        Assert.True(Voice(p11.playerSounds).isPlaying);
-        Assert.Equal("p11-1", Voice(p11.playerSounds).clip.name);
+        Assert.True(Source(p11.playerSounds).isPlaying);
+        Assert.Equal("p11-1", Source(p11.playerSounds).clip.name);
 
         Assert.Equal("English", end.photosSkan.skeleton.Skin);
         Assert.Equal(6f, end.photosSkan.state.GetCurrent(0).AnimationStart);
         Assert.Equal(6f, end.hatiSkan.state.GetCurrent(0).AnimationStart);
         Assert.Same(sign.langEnd[0], sign.target.sprite);
-        Assert.False(Voice(end.playerSounds).isPlaying);
+        Assert.False(Source(end.playerSounds).isPlaying);
         Host.Run(1f);
-        Assert.True(Voice(end.playerSounds).isPlaying);
+        Assert.True(Source(end.playerSounds).isPlaying);
 
         Host.Run(2.8f);
         Assert.Equal("page11_meera", p11.skan.AnimationName);
@@ -64,7 +63,7 @@ public class EndingPagesTests : SceneTest
         Build();
         Host.Run(0.1f);
         Assert.Equal("page11_raj", p11.skan.AnimationName);
-        Assert.Equal("p11-0", Voice(p11.playerSounds).clip.name);
+        Assert.Equal("p11-0", Source(p11.playerSounds).clip.name);
         Assert.Equal("Portuguese", end.photosSkan.skeleton.Skin);
         Assert.Same(sign.langEnd[1], sign.target.sprite);
     }

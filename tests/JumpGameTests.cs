@@ -85,7 +85,7 @@ public class JumpGameTests : SceneTest
 
         pickup.SendMessage("OnTriggerEnter2D", game.player.GetComponent<Collider2D>());
         Assert.False(pickup.gameObject.activeSelf);
-        Assert.True(game.notes.GetComponent<AudioSource>().isPlaying);
+        Assert.True(Source(game.notes).isPlaying);
         Hit(floor);
         Assert.Equal("walk_meera", skan.AnimationName);
         Click();

@@ -17,7 +17,7 @@ public class MapTests : SceneTest
             map.plsc = Hint();
         });
         Host.Step();
-        AudioSource sound = map.sound.GetComponent<AudioSource>(), zoom = map.zoom.GetComponent<AudioSource>();
+        AudioSource sound = Source(map.sound), zoom = Source(map.zoom);
 
         map.SendMessage("OnMouseDown");
         Assert.Equal("open", map.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName);

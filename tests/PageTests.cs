@@ -19,7 +19,7 @@ public class PageTests : SceneTest
         Assert.Same(page1.page, Global.page);
         Assert.Equal(Global.checkText(Story.getStory("rajesh", "en", 0), 5), page1.text.text);
         Assert.Equal(23, page1.text.fontSize);
-        AudioSource narration = page1.page.GetComponent<AudioSource>();
+        AudioSource narration = Source(page1.page);
         Assert.True(narration.isPlaying);
         Assert.Equal("page0-en-rajesh", narration.clip.name);
 
@@ -47,13 +47,13 @@ public class PageTests : SceneTest
     {
         Global.dialog = false;
         OpenPage1(1);
-        Assert.False(page1.page.GetComponent<AudioSource>().isPlaying);
+        Assert.False(Source(page1.page).isPlaying);
         Assert.Equal(Global.checkText(Story.getStory("meera", "en", 0), 5), page1.text.text);
 
         Global.dialog = true;
         Global.record = true;
         Load("Page1");
-        AudioSource narration = page1.page.GetComponent<AudioSource>();
+        AudioSource narration = Source(page1.page);
         Assert.True(!narration.isPlaying || narration.mute);
     }
 

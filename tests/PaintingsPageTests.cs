@@ -49,8 +49,8 @@ public class PaintingsPageTests : SceneTest
             Assert.Equal("play_pungi", art[i].AnimationName);
             Assert.Equal("idle", art[(i + 1) % 3].AnimationName);
             Assert.Equal(pc.character.actions[i + 2], skan.AnimationName);
-            Assert.Equal("painting" + i, pc.paintingSounds.GetComponent<AudioSource>().clip.name);
-            Assert.Equal("voice" + (i + 3), pc.playerSounds.GetComponent<AudioSource>().clip.name);
+            Assert.Equal("painting" + i, Source(pc.paintingSounds).clip.name);
+            Assert.Equal("voice" + (i + 3), Source(pc.playerSounds).clip.name);
             Host.Run(1.6f);
             Assert.Equal("idle", art[i].AnimationName);
             Host.Run(2.1f);

@@ -70,7 +70,7 @@ public class PartyPageTests : SceneTest
         }
         Assert.True(kid.GetComponentInChildren<MeshRenderer>().enabled && kid.GetComponentInChildren<ParticleSystem>());
         Assert.True(party.hatiSound.isPlaying && party.khaliSound.isPlaying);
-        Assert.Equal("voice2", party.playerSound.GetComponent<AudioSource>().clip.name);
+        Assert.Equal("voice2", Source(party.playerSound).clip.name);
 
         Host.Run(13f);
         Assert.Contains(kid.GetComponentInChildren<SkeletonAnimation>().AnimationName, new[] { "d1", "d2" });
@@ -87,7 +87,7 @@ public class PartyPageTests : SceneTest
         Host.Run(2.5f);
         palace.Assemble(true);
         Host.Run(2.5f);
-        AudioSource voice = party.playerSound.GetComponent<AudioSource>();
+        AudioSource voice = Source(party.playerSound);
         Assert.Equal("voice0", voice.clip.name);
         Host.Run(12f);
         Assert.Equal("voice1", voice.clip.name);

@@ -5,8 +5,6 @@ using static Scenes;
 
 public class PungiMakerTests : SceneTest
 {
-    static string Anim(Component c) { return c.GetComponentInChildren<SkeletonAnimation>().AnimationName; }
-
     [Fact]
     public void CollectedPiecesAssembleThePungiThenTheCopyPlaysAndTheHintGlows()
     {
@@ -73,7 +71,7 @@ public class PungiMakerTests : SceneTest
         pieces[3].SendMessage("OnMouseDown");
         Assert.False(pm.part[0].activeSelf);
         Assert.True(pm.pungi.GetComponent<SpriteRenderer>().enabled);
-        Assert.Equal("effects1", pm.effects.GetComponent<AudioSource>().clip.name);
+        Assert.Equal("effects1", Source(pm.effects).clip.name);
 
         Host.Run(0.05f);
         Assert.Same(meera.skeletonData, pm.player.GetComponentInChildren<SkeletonAnimation>().skeletonData);

@@ -72,7 +72,7 @@ public class RecordTests : SceneTest
         Assert.False(Microphone.IsRecording(null));
         Assert.True(record.options.activeSelf);
         Assert.True(Global.pause);
-        AudioClip clip = record.GetComponent<AudioSource>().clip;
+        AudioClip clip = Source(record).clip;
         Assert.Equal(2 * Rate, clip.samples);
         var data = new float[clip.samples];
         clip.GetData(data, 0);
@@ -91,7 +91,7 @@ public class RecordTests : SceneTest
 
         record.Delete();
         Assert.False(File.Exists(PagePath));
-        Assert.Null(record.GetComponent<AudioSource>().clip);
+        Assert.Null(Source(record).clip);
         Assert.True(record.saveButton.interactable);
     }
 
@@ -114,7 +114,7 @@ public class RecordTests : SceneTest
         record.NextPhase();
         Host.Run(0.5f);
         record.NextPhase();
-        AudioClip recorded = record.GetComponent<AudioSource>().clip;
+        AudioClip recorded = Source(record).clip;
         var samples = new float[recorded.samples];
         recorded.GetData(samples, 0);
         record.Save();

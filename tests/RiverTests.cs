@@ -81,7 +81,7 @@ public class RiverTests : SceneTest
             Assert.True(hc.hati.gameObject.activeSelf);
             Assert.Equal(pages[5], text.text);
             Assert.True(hc.asrc.isPlaying);
-            Assert.Equal("voice1", hc.sounds.GetComponent<AudioSource>().clip.name);
+            Assert.Equal("voice1", Source(hc.sounds).clip.name);
             Assert.True(hc.plsc.glowImage.color.a > 0f);
             Host.Run(2.1f);
             Assert.Equal("surprised", skan.AnimationName);
@@ -99,6 +99,6 @@ public class RiverTests : SceneTest
         Host.Build(Build);
         Host.Run(3.2f);
         Tap();
-        Assert.Equal("voice0", hc.sounds.GetComponent<AudioSource>().clip.name);
+        Assert.Equal("voice0", Source(hc.sounds).clip.name);
     }
 }

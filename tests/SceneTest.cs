@@ -65,6 +65,18 @@ public abstract class SceneTest
         return global;
     }
 
+    /// <summary>Track 0's animation of the skeleton on the object or under it.</summary>
+    protected static string Anim(Component c)
+    {
+        return c.GetComponentInChildren<SkeletonAnimation>().AnimationName;
+    }
+
+    /// <summary>The AudioSource that a Sound or Sounds made on its object.</summary>
+    protected static AudioSource Source(Component owner)
+    {
+        return owner.GetComponent<AudioSource>();
+    }
+
     protected static PlayScript Hint()
     {
         PlayScript plsc = Add<PlayScript>("Hint");

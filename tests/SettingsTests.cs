@@ -11,7 +11,7 @@ public class SettingsTests : SceneTest
         AudioSource music = home.global.GetComponents<AudioSource>()[0];
         Load("Page1");
         SettingsDialog sd = page1.settings;
-        AudioSource narration = page1.page.GetComponent<AudioSource>();
+        AudioSource narration = Source(page1.page);
 
         sd.Open();
         Assert.True(sd.panel.activeSelf);

@@ -9,7 +9,7 @@ public class ShoesPageTests : SceneTest
     Character kid;
     SkeletonAnimation hati;
 
-    static string Last(Component c) { return c.GetComponent<AudioSource>().clip?.name; }
+    static string Last(Component c) { return Source(c).clip?.name; }
 
     void Build() => Host.Build(() =>
     {

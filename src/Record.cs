@@ -259,8 +259,7 @@ public class Record : MonoBehaviour {
 
     }
     /// <summary>
-    /// Ends recording after the limit, because the looping microphone buffer would otherwise wrap
-    /// and overwrite the start.
+    /// Ends recording after the limit, when the microphone's buffer of limit seconds is full.
     /// </summary>
     IEnumerator RecordTillLimit(int seconds) {
 
@@ -317,7 +316,7 @@ public class Record : MonoBehaviour {
             if (asrc.clip == null) {
 
                 image.sprite = recOn;
-                asrc.clip = Microphone.Start(device, true, limit, freq);
+                asrc.clip = Microphone.Start(device, false, limit, freq);
                 StartCoroutine("RecordTillLimit", limit); // start limit timer
 
 

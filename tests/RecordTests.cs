@@ -98,13 +98,14 @@ public class RecordTests : SceneTest
     [Fact]
     public void RecordingEndsAtTheLimit()
     {
-        Record record = RecordPage(3);
+        Record record = RecordPage(4);
         record.NextPhase();
-        Host.Run(2.9f);
+        Host.Run(3.9f, 0.03f);
         Assert.True(Microphone.IsRecording(null));
-        Host.Run(0.2f);
+        Host.Run(0.2f, 0.03f);
         Assert.False(Microphone.IsRecording(null));
         Assert.Same(record.recOff, record.image.sprite);
+        Assert.Equal(4 * Rate, Source(record).clip.samples);
     }
 
     [Fact]

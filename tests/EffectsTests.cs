@@ -25,13 +25,12 @@ public class EffectsTests : SceneTest
         Host.Build(() =>
         {
             burst = Make("Burst", null, typeof(CFX_AutoDestructShuriken));
-            burst.GetComponent<ParticleSystem>().Play();
             trail = Add<ParticleSystem>("Trail", burst.transform);
-            trail.Play();
             sparks = Make("Sparks", null, typeof(CFX_AutoDestructShuriken));
             sparks.GetComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
         });
         burst.GetComponent<ParticleSystem>().Stop();
+        sparks.GetComponent<ParticleSystem>().Stop();
         Host.Run(1f);
         Assert.True(burst);
         Assert.True(sparks);

@@ -50,6 +50,7 @@ public class PartyPageTests : SceneTest
     public void ThePalaceAssemblesThenEveryoneDancesAndTheHintGlows14sLater()
     {
         Build();
+        foreach (GameObject a in party.animal) a.GetComponentInChildren<ParticleSystem>().Stop();
         Host.Run(1f);
         Assert.InRange(palace.top.transform.position.y, 1.9f, 4.9f);
         palace.Assemble(true);
@@ -68,7 +69,7 @@ public class PartyPageTests : SceneTest
             Assert.True(a.GetComponent<MeshRenderer>().enabled && a.GetComponentInChildren<ParticleSystem>().isPlaying);
             Assert.Equal("dance", a.GetComponent<SkeletonAnimation>().AnimationName);
         }
-        Assert.True(kid.GetComponentInChildren<MeshRenderer>().enabled && kid.GetComponentInChildren<ParticleSystem>());
+        Assert.True(kid.GetComponentInChildren<MeshRenderer>().enabled && kid.GetComponentInChildren<ParticleSystem>().isPlaying);
         Assert.True(party.hatiSound.isPlaying && party.khaliSound.isPlaying);
         Assert.Equal("voice2", Source(party.playerSound).clip.name);
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): audio. Nothing is heard, but clips hold real samples,
 // sources play for their clip's length in stand-in time, and the microphone (a device stand-in) fills
-// its clip with what the host hands it (Host.Hear), or silence.
+// its clip with what the host hands it (Host.Microphone(present, hears)), or silence.
 using System;
 
 namespace UnityEngine

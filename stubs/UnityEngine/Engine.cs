@@ -69,7 +69,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Brings the object's scripts and its children's up to date: Awake when first active,
-        /// OnEnable/OnDisable as they turn on or off, coroutines stopped when inactive. Deferred while
+        /// OnEnable/OnDisable as they turn on or off, particle systems played or stopped, coroutines stopped when inactive. Deferred while
         /// the host builds objects, so that their fields are set first.
         /// </summary>
         internal static void Refresh(GameObject go)
@@ -81,6 +81,8 @@ namespace UnityEngine
             }
             foreach (Component c in go.components.ToArray())
             {
+                // A particle system plays when its object turns on (play on awake) and stops when it turns off.
+                if (c is ParticleSystem ps && ps.wasOn != go.activeInHierarchy) ps.playing = ps.wasOn = go.activeInHierarchy;
                 if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
                 if (go.activeInHierarchy && !mb.awoken)
                 {

@@ -51,7 +51,8 @@ namespace UnityEngine
     /// <summary>Keeps whether it plays; IsAlive(true) also asks the child systems.</summary>
     public class ParticleSystem : Component
     {
-        bool playing;
+        internal bool playing;
+        internal bool wasOn;
 
         public bool isPlaying { get { return playing; } }
 

@@ -69,8 +69,9 @@ namespace UnityEngine
 
         /// <summary>
         /// Brings the object's scripts and its children's up to date: Awake when first active,
-        /// OnEnable/OnDisable as they turn on or off, particle systems played or stopped, coroutines stopped when inactive. Deferred while
-        /// the host builds objects, so that their fields are set first.
+        /// OnEnable/OnDisable as they turn on or off, particle systems played or stopped, coroutines
+        /// stopped when inactive. Deferred while the host builds objects, so that their fields are
+        /// set first.
         /// </summary>
         internal static void Refresh(GameObject go)
         {

@@ -13,10 +13,14 @@ public class ActorAnimation : MonoBehaviour
     private SkeletonAnimation skan;
     private List<int> sequence;
     private bool startedSequence;
+    private bool started;
 
-    // Should only be used when SkeletonAnimation is believed to be loaded.
+    // Should only be used when SkeletonAnimation is believed to be loaded. Runs once, whether the
+    // engine or an early Act calls it first.
     private void Start()
     {
+        if (started) return;
+        started = true;
         skan = GetComponent<SkeletonAnimation>();
         // Each completed pass starts the next queued action. After the last one, coord gets
         // CompletedAction once. Looping animations also fire Complete on each loop.

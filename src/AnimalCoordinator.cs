@@ -53,12 +53,12 @@ public class AnimalCoordinator : Coordinator
                 {
                     animals[0].Dance();
                     if (mact) animals[1].GoIdle();
+                    sact = true;
 
                     // The sound index only changes when the side changes, so each side's sound
                     // starts once per crossing rather than every frame.
                     if (animalSounds && sound != 1)
                     {
-                        if (!sact) sact = true;
                         animalSounds.Play(1);
                         sound = 1;
                     }
@@ -67,9 +67,9 @@ public class AnimalCoordinator : Coordinator
                 {
                     if (sact) animals[0].GoIdle();
                     animals[1].Dance();
+                    mact = true;
                     if (animalSounds && sound != 2)
                     {
-                        if (!mact) mact = true;
                         animalSounds.Play(0);
                         sound = 2;
                     }

@@ -13,6 +13,7 @@ public class CardMatch : MonoBehaviour
 
     private int firstPick = -1;
     private Card firstCard;
+    private bool turnBack;
 
     private void Start()
     {
@@ -56,6 +57,12 @@ public class CardMatch : MonoBehaviour
             return;
         }
 
+        // An unmatched pair stays face up until the next pick turns it back.
+        if (turnBack)
+        {
+            ResetCards();
+        }
+
         card.turned = true;
         if (card.text != null)
         {
@@ -82,9 +89,13 @@ public class CardMatch : MonoBehaviour
             card.matched = true;
             card.button.interactable = false;
         }
+        else
+        {
+            turnBack = true;
+            return;
+        }
 
-        // Any second pick ends the turn. Unmatched cards are turned back and the first pick is
-        // cleared.
+        // A matched pair ends the turn and the first pick is cleared.
         ResetCards();
     }
 
@@ -103,6 +114,7 @@ public class CardMatch : MonoBehaviour
 
         firstPick = -1;
         firstCard = null;
+        turnBack = false;
     }
 
     [System.Serializable]

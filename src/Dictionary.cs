@@ -134,6 +134,8 @@ public class Dictionary : MonoBehaviour
             }
             return;
         }
+        // A tab without a subject (fewer subjects than tabs) keeps the shown one.
+        if (which >= subjList.Count) return;
 
         if (current >= 0)
         {

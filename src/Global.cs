@@ -123,9 +123,9 @@ public class Global : MonoBehaviour
         float currentRatio = 1;
 
         if (currentRatioWidth < currentRatioHeight) {
-            currentRatio = 0.90f*currentRatioHeight;
-        } else {
             currentRatio = 0.90f*currentRatioWidth;
+        } else {
+            currentRatio = 0.90f*currentRatioHeight;
         }
 
         int realSize = Mathf.FloorToInt(target * currentRatio);

@@ -210,7 +210,7 @@ public class RecordManager : MonoBehaviour {
             }
             // no update needed but just play
             else {
-                if (Global.dialog) {
+                if (play && Global.dialog) {
                     adst.Play();
                 }
             }

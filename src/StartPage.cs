@@ -316,8 +316,8 @@ public class StartPage : MonoBehaviour
                 string recordName = Global.userNarration[currentNarration - 1].name;
                 if (recordName.Length < 1)
                 {
-                    // Example: currentRecord 2 and typed text "Story" give "2Story".
-                    recordName = Global.currentRecord.ToString() + narration[currentNarration].image.GetComponent<InputField>().text;
+                    // Example: slot 2 and typed text "Story" give "2Story".
+                    recordName = currentNarration.ToString() + narration[currentNarration].image.GetComponent<InputField>().text;
                 }
                 if (RecordManager.Check(recordName))
                 {

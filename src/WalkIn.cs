@@ -27,7 +27,6 @@ public class WalkIn : ChainableScript {
 
 		if (!this.walking) {
 			skan.AnimationState.SetAnimation(0, walk, true);
-			StartCoroutine("WalkTo");
 
 			// If already at target, direction keeps its last value (0 at first), so WalkTo does
 			// not move and the loop ends once within 0.1.
@@ -36,6 +35,7 @@ public class WalkIn : ChainableScript {
 			} else if (target < this.transform.position.x) {
 				direction = -1;
 			}
+			StartCoroutine("WalkTo");
 		}
 	}
 

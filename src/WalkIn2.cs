@@ -21,7 +21,6 @@ public class WalkIn2 : ChainableScript {
 	public override void Start() {
 		skan = GetComponentInChildren<SkeletonAnimation>();
 		skan.AnimationState.SetAnimation(0, walk, true);
-		StartCoroutine("WalkTo");
 
 		// Direction stays 0 when already at target.
 		if (target > this.transform.position.x) {
@@ -29,6 +28,7 @@ public class WalkIn2 : ChainableScript {
 		} else if (target < this.transform.position.x) {
 			direction = -1;
 		}
+		StartCoroutine("WalkTo");
 	}
 
 	public IEnumerator WalkTo () {

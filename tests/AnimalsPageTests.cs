@@ -5,36 +5,39 @@ using static Scenes;
 
 public class AnimalsPageTests : SceneTest
 {
+    AnimalCoordinator ac;
+    SkeletonAnimation skan;
+    ParticleSystem effect;
+
+    void Build() => Host.Build(() =>
+    {
+        MainCamera();
+        ac = Add<AnimalCoordinator>("AnimalCoordinator");
+        ac.plsc = Hint();
+        ac.playerSound = MakeSound("pungi");
+        ac.animalSounds = MakeSounds("animal", 2);
+        ac.animals = new Animal[2];
+        for (int i = 0; i < 2; i++)
+        {
+            ac.animals[i] = Add<Animal>("Animal" + i);
+            Skeleton(Make("Skeleton", ac.animals[i].transform), 1f, "idle", "glow", "dance");
+        }
+        Character character = ac.character = Add<Character>("Character");
+        character.coord = ac;
+        character.option = 1;
+        character.actions = new[] { "idle", "play" };
+        character.gameObject.AddComponent<CharacterInteraction>();
+        CharacterAnimation opening = character.gameObject.AddComponent<CharacterAnimation>();
+        opening.coord = ac;
+        opening.animations = new[] { "intro" };
+        skan = Skeleton(Make("Skeleton", character.transform), 1f, "idle", "play", "intro");
+        effect = Add<ParticleSystem>("Effect", character.transform);
+    });
+
     [Fact]
     public void AfterTheOpeningADragMakesTheAnimalOnThePointersSideDanceAndBothSidesLightTheHint()
     {
-        AnimalCoordinator ac = null;
-        SkeletonAnimation skan = null;
-        ParticleSystem effect = null;
-        Host.Build(() =>
-        {
-            MainCamera();
-            ac = Add<AnimalCoordinator>("AnimalCoordinator");
-            ac.plsc = Hint();
-            ac.playerSound = MakeSound("pungi");
-            ac.animalSounds = MakeSounds("animal", 2);
-            ac.animals = new Animal[2];
-            for (int i = 0; i < 2; i++)
-            {
-                ac.animals[i] = Add<Animal>("Animal" + i);
-                Skeleton(Make("Skeleton", ac.animals[i].transform), 1f, "idle", "glow", "dance");
-            }
-            Character character = ac.character = Add<Character>("Character");
-            character.coord = ac;
-            character.option = 1;
-            character.actions = new[] { "idle", "play" };
-            character.gameObject.AddComponent<CharacterInteraction>();
-            CharacterAnimation opening = character.gameObject.AddComponent<CharacterAnimation>();
-            opening.coord = ac;
-            opening.animations = new[] { "intro" };
-            skan = Skeleton(Make("Skeleton", character.transform), 1f, "idle", "play", "intro");
-            effect = Add<ParticleSystem>("Effect", character.transform);
-        });
+        Build();
         Host.Step();
         Assert.Equal("intro", skan.AnimationName);
         ac.character.SendMessage("OnMouseDown");
@@ -64,6 +67,22 @@ public class AnimalsPageTests : SceneTest
         Assert.Equal("animal0", animalSource.clip.name);
         Assert.Equal(0.3f, effect.transform.position.x);
         Assert.Equal(0f, skan.transform.rotation.y);
+        Assert.True(ac.plsc.glowImage.color.a > 0f);
+    }
+
+    [Fact]
+    public void WithoutAnimalSoundsBothSidesStillTakeTurnsAndLightTheHint()
+    {
+        Build();
+        ac.animalSounds = null;
+        Host.Run(1.1f);
+        ac.character.SendMessage("OnMouseDown");
+        Host.MousePosition(new Vector3(100, 300, 0));
+        Host.Step();
+        Host.MousePosition(new Vector3(1200, 300, 0));
+        Host.Step();
+        Assert.Equal("idle", Anim(ac.animals[0]));
+        Assert.Equal("dance", Anim(ac.animals[1]));
         Assert.True(ac.plsc.glowImage.color.a > 0f);
     }
 }

@@ -6,8 +6,7 @@ using static Scenes;
 
 public class GlossaryTests : SceneTest
 {
-    [Fact]
-    public void TabsShowTheirSubjectsAndShiftsClampAtTheEnds()
+    static Dictionary Build(int tabs)
     {
         Dictionary dict = null;
         Host.Build(() =>
@@ -17,8 +16,8 @@ public class GlossaryTests : SceneTest
             dict.container = Make("Container", dict.transform);
             Transform c = dict.container.transform;
             dict.disable = new[] { Make("Page") };
-            dict.tab = new Button[4];
-            for (int i = 0; i < 4; i++)
+            dict.tab = new Button[tabs];
+            for (int i = 0; i < tabs; i++)
             {
                 int t = i;
                 dict.tab[i] = Button("Tab" + i, c, () => dict.SwitchTab(t));
@@ -34,6 +33,13 @@ public class GlossaryTests : SceneTest
             dict.next = Make("Next", c);
         });
         Host.Step();
+        return dict;
+    }
+
+    [Fact]
+    public void TabsShowTheirSubjectsAndShiftsClampAtTheEnds()
+    {
+        Dictionary dict = Build(4);
         Func<int, string> label = i => dict.tab[i].GetComponentInChildren<Text>().text;
         Assert.Equal("Snake charmer", label(0));
         Assert.Equal("Shaman", label(3));
@@ -63,5 +69,17 @@ public class GlossaryTests : SceneTest
         Assert.Equal("Índia", label(1));
         Assert.Equal("Encantador de serpentes", dict.subject.text);
         Assert.Equal(Story.dictionary["pt"]["Encantador de serpentes"], dict.description.text);
+    }
+
+    [Fact]
+    public void ATabWithoutASubjectKeepsTheShownOne()
+    {
+        Dictionary dict = Build(5);
+        dict.tab[4].onClick.Invoke();
+        Assert.Equal("Snake charmer", dict.subject.text);
+        Assert.Same(dict.tabActive, dict.tab[0].image.sprite);
+        Assert.NotSame(dict.tabActive, dict.tab[4].image.sprite);
+        dict.ShiftBy(1);
+        Assert.Equal("India", dict.subject.text);
     }
 }

@@ -7,7 +7,7 @@ using static Scenes;
 public class MemoryGameTests : SceneTest
 {
     [Fact]
-    public void APairPickedTogetherStaysFaceUpAndAnyOtherSecondPickTurnsBack()
+    public void APairPickedTogetherStaysFaceUpAndAnyOtherSecondPickTurnsBackAtTheNextPick()
     {
         CardMatch game = null;
         Button template = null;
@@ -33,14 +33,15 @@ public class MemoryGameTests : SceneTest
         pungiText.onClick.Invoke();
         Assert.Equal("Pungi", pungiText.GetComponentInChildren<Text>().text);
         snakeImage.onClick.Invoke();
+        Assert.Equal("Pungi", pungiText.GetComponentInChildren<Text>().text);
+        Assert.Same(images[1], snakeImage.image.sprite);
+
+        snakeText.onClick.Invoke();
         Assert.Equal("", pungiText.GetComponentInChildren<Text>().text);
         Assert.Null(snakeImage.image.sprite);
-
-        snakeImage.onClick.Invoke();
-        Assert.Same(images[1], snakeImage.image.sprite);
-        snakeImage.onClick.Invoke();
-        snakeText.onClick.Invoke();
         Assert.Equal("Snake", snakeText.GetComponentInChildren<Text>().text);
+        snakeText.onClick.Invoke();
+        snakeImage.onClick.Invoke();
         Assert.Same(images[1], snakeImage.image.sprite);
         Assert.False(snakeText.interactable || snakeImage.interactable);
         Assert.True(pungiText.interactable && pungiImage.interactable);

@@ -22,6 +22,9 @@ public class PageTests : SceneTest
         AudioSource narration = Source(page1.page);
         Assert.True(narration.isPlaying);
         Assert.Equal("page0-en-rajesh", narration.clip.name);
+        Host.SetScreen(1280, 1440);
+        Host.Step();
+        Assert.Equal(23, page1.text.fontSize);
 
         Host.Run(1f);
         Assert.InRange(page1.text.color.a, 0.4f, 0.6f);

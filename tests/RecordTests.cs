@@ -138,5 +138,9 @@ public class RecordTests : SceneTest
         Assert.False(playback.isPlaying);
         record.audioMaster.ToggleNarration();
         Assert.True(playback.isPlaying);
+
+        playback.Stop();
+        record.GetComponent<RecordManager>().Load(1, false);
+        Assert.False(playback.isPlaying);
     }
 }

@@ -100,5 +100,12 @@ public class RiverTests : SceneTest
         Host.Run(3.2f);
         Tap();
         Assert.Equal("voice0", Source(hc.sounds).clip.name);
+
+        WalkIn2 walker = hc.player.GetComponent<WalkIn2>();
+        float x = hc.player.transform.position.x;
+        walker.target = 0;
+        walker.Start();
+        Host.Step();
+        Assert.InRange(hc.player.transform.position.x, x - 0.05f, x - 0.01f);
     }
 }

@@ -73,6 +73,23 @@ public class ShoesPageTests : SceneTest
     }
 
     [Fact]
+    public void AnActorActedOnBeforeItsStartAdvancesItsSequenceOncePerCompletion()
+    {
+        ActorAnimation aa = null;
+        Host.Build(() =>
+        {
+            aa = Add<ActorAnimation>("Hati");
+            aa.actions = new[] { "offer", "give", "wait", "happy" };
+            Skeleton(aa.gameObject, 1f, aa.actions);
+        });
+        aa.Act(0);
+        Host.Step();
+        aa.Act(new[] { 1, 2, 3 });
+        Host.Run(1.05f);
+        Assert.Equal("wait", aa.GetComponent<SkeletonAnimation>().AnimationName);
+    }
+
+    [Fact]
     public void RajeshSaysHisOwnLines()
     {
         Global.character = 0;

@@ -56,6 +56,17 @@ public class StorySetupTests : SceneTest
     }
 
     [Fact]
+    public void ANewRecordingIsNamedByItsSlot()
+    {
+        Load("Home");
+        home.characters[1].SendMessage("OnMouseDown");
+        home.startPage.SetNarration(3);
+        home.recordNames[3].text = "Trip";
+        home.play.onClick.Invoke();
+        Assert.True(Directory.Exists(Path.Combine(dataPath, "record", "3Trip")));
+    }
+
+    [Fact]
     public void ARecordingIsShownByItsFolderAndDeletedAfterConfirmation()
     {
         Directory.CreateDirectory(Path.Combine(dataPath, "record", "1Trip"));

@@ -82,8 +82,9 @@ public class AREntity : MonoBehaviour
             boing.Play();
             float duration = skeleton.Skeleton.Data.FindAnimation(animations[animIndex]).Duration;
             float total = duration;
+            repeatAnim = 0;
             // Example: duration 0.4 and minDuration 1 give totals of 0.4, 0.8 and 1.2, so
-            // repeatAnim grows by 2 and the animation plays three times.
+            // repeatAnim is 2 and the animation plays three times.
             while(total < minDuration)
             {
                 repeatAnim++;

@@ -88,7 +88,7 @@ public class ActorAnimation : MonoBehaviour
         // seq must not be empty. The first entry plays at once and the rest wait for Complete.
         sequence = new List<int>(seq);
         startedSequence = true;
-        Act(sequence[0], clear);
+        Act(sequence[0], true, clear);
         sequence.RemoveAt(0);
     }
 }

@@ -34,7 +34,7 @@ public class CameraAspectHandler : MonoBehaviour {
 			Input.simulateMouseWithTouches = touchToMouse;
 		}
 
-		// allowSleep true sets NeverSleep, so the screen is kept awake.
-		Screen.sleepTimeout = allowSleep ? SleepTimeout.NeverSleep : SleepTimeout.SystemSetting;
+		// allowSleep false sets NeverSleep, so the screen is kept awake.
+		Screen.sleepTimeout = allowSleep ? SleepTimeout.SystemSetting : SleepTimeout.NeverSleep;
 	}
 }

@@ -433,7 +433,7 @@ public class Character : ChainableScript
         // Setting dancing makes every animation completion choose another random move.
         dancing = !stop;
 
-        if (!floating)
+        if (!stop && !floating)
         {
             wave = 0;
             StartCoroutine("Float", 0.5f);

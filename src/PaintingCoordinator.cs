@@ -41,11 +41,14 @@ public class PaintingCoordinator : Coordinator {
     public override void StartAction(int which = -1)
     {
         // -2 is the walk request, not a painting, so it neither locks paintings nor counts as
-        // played.
-        if (which == -2 && !Global.pause)
+        // played; while paused it does nothing.
+        if (which == -2)
         {
-            character.Act((int)(Character.Action.WALK), false, false, true);
-            busy = true;
+            if (!Global.pause)
+            {
+                character.Act((int)(Character.Action.WALK), false, false, true);
+                busy = true;
+            }
             return;
         }
 

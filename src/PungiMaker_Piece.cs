@@ -19,9 +19,8 @@ public class PungiMaker_Piece : MonoBehaviour {
     }
     public void Glow(bool enabled = true)
     {
-        // An already glowing piece ignores both calls, so Glow(false) cannot stop the glow once
-        // set.
-        if (skan == null || skan.AnimationName == "glow")
+        // An already glowing piece ignores another Glow(true), so its loop is not restarted.
+        if (skan == null || (enabled && skan.AnimationName == "glow"))
         {
             return;
         }

@@ -140,7 +140,7 @@ public class Record : MonoBehaviour {
     IEnumerator StartListening() {
 
         if (listening) {
-            yield return null;
+            yield break;
         }
         listening = true;
 

@@ -299,7 +299,7 @@ public class RecordManager : MonoBehaviour {
             return true;
         } catch (Exception e) {
             Debug.LogWarningFormat("{0}@RecordManager.DeleteFolder({1}): {2}", e.GetType()
-            .Name, e.Message, folder);
+            .Name, folder, e.Message);
             return false;
         }
     }

@@ -32,9 +32,11 @@ public class WalkIn2 : ChainableScript {
 	}
 
 	public IEnumerator WalkTo () {
+		float last = Time.time;
 		while (Math.Abs (this.transform.position.x - target) > 0.1f) {
 			Vector3 newPos = this.transform.position;
-			newPos.x += direction*speed*Time.deltaTime;
+			newPos.x += direction*speed*(Time.time - last);
+			last = Time.time;
 			if (direction > 0) {
 				// Walking right direction
 				if (newPos.x > target) {
@@ -47,8 +49,7 @@ public class WalkIn2 : ChainableScript {
 				}
 			}
 			this.transform.SetPositionAndRotation(newPos, this.transform.rotation);
-			// Steps come about every 0.01 s instead of every frame, but distance still uses
-			// Time.deltaTime, which is the last frame's time, not the real wait.
+			// Steps come about every 0.01 s instead of every frame, each covering the time since the last.
 			yield return new WaitForSeconds(0.01f);
 		}
 

@@ -14,8 +14,8 @@ public class AnimalCoordinator : Coordinator
     int sound = 0;
     public PlayScript plsc;
 
-    bool sact = false;
-    bool mact = false;
+    bool leftVisited = false;
+    bool rightVisited = false;
 
     public override void StartAction(int which = -1)
     {
@@ -52,8 +52,8 @@ public class AnimalCoordinator : Coordinator
                 if (mouse.x < 0)
                 {
                     animals[0].Dance();
-                    if (mact) animals[1].GoIdle();
-                    sact = true;
+                    if (rightVisited) animals[1].GoIdle();
+                    leftVisited = true;
 
                     // The sound index only changes when the side changes, so each side's sound
                     // starts once per crossing rather than every frame.
@@ -65,9 +65,9 @@ public class AnimalCoordinator : Coordinator
                 }
                 else
                 {
-                    if (sact) animals[0].GoIdle();
+                    if (leftVisited) animals[0].GoIdle();
                     animals[1].Dance();
-                    mact = true;
+                    rightVisited = true;
                     if (animalSounds && sound != 2)
                     {
                         animalSounds.Play(0);
@@ -77,7 +77,7 @@ public class AnimalCoordinator : Coordinator
 
                 // Enhance fires only after both sides have been visited at least once; the flags
                 // are never reset.
-                if (sact && mact) plsc.Enhance();
+                if (leftVisited && rightVisited) plsc.Enhance();
             }
         }
     }

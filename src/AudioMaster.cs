@@ -27,7 +27,7 @@ public class AudioMaster : MonoBehaviour {
 	/// </summary>
 	public void Close () {
 		// Configuration Panel
-		bool state = false;
+		bool visible = false;
 
 		// Select
 		if (this.button != null) {
@@ -41,16 +41,16 @@ public class AudioMaster : MonoBehaviour {
 			}
 		}
 
-		button.gameObject.SetActive(state);
+		button.gameObject.SetActive(visible);
 
 		if (this.narrationButton != null && this.narrationButton.enabled) return;
-		narrationButton.gameObject.SetActive(state);
+		narrationButton.gameObject.SetActive(visible);
 
 		if (this.showButton != null && this.showButton.enabled) return;
 		if (invert == true) {
-			showButton.color = state ? inactive : active;
+			showButton.color = visible ? inactive : active;
 		} else {
-			showButton.color = state ? active : inactive;
+			showButton.color = visible ? active : inactive;
 		}
 
 		Refresh();
@@ -59,14 +59,14 @@ public class AudioMaster : MonoBehaviour {
 	public void ToggleButtons() {
 		// The music button's active state stands for the whole panel; the narration button follows
 		// it.
-		bool state = !button.gameObject.activeSelf;
+		bool visible = !button.gameObject.activeSelf;
 
-		button.gameObject.SetActive(state);
-		narrationButton.gameObject.SetActive(state);
+		button.gameObject.SetActive(visible);
+		narrationButton.gameObject.SetActive(visible);
 		if (invert == true) {
-			showButton.color = state ? inactive : active;
+			showButton.color = visible ? inactive : active;
 		} else {
-			showButton.color = state ? active : inactive;
+			showButton.color = visible ? active : inactive;
 		}
 
 		Refresh();

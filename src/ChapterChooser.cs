@@ -125,9 +125,9 @@ public class ChapterChooser : MonoBehaviour {
 
 		for (int i = 0; i < imgChapter.Length; i++) {
 			Image button = imgChapter[i];
-			int current = this.page*6+i;
+			int chapter = this.page*6+i;
 
-			if ((this.current >= 0) && (current == this.current)) {
+			if ((this.current >= 0) && (chapter == this.current)) {
 				this.selection[i].gameObject.SetActive(true);
 			}
 
@@ -135,9 +135,9 @@ public class ChapterChooser : MonoBehaviour {
 
 			// Slots past the end of chapters are hidden, so the last menu page may show fewer than
 			// six.
-			if (current < chapters.Length) {
+			if (chapter < chapters.Length) {
 				button.gameObject.SetActive(true);
-				button.sprite = chapters[current];
+				button.sprite = chapters[chapter];
 			} else {
 				button.gameObject.SetActive(false);
 			}

@@ -65,16 +65,16 @@ public class Character : ChainableScript
         {
             if (dancing)
             {
-                int ms = UnityEngine.Random.Range(0, danceMoves.Length);
-                Act(danceMoves[ms]);
+                int move = UnityEngine.Random.Range(0, danceMoves.Length);
+                Act(danceMoves[move]);
                 return;
             }
 
             if (sequence != null && sequence.Count > 0)
             {
-                int mv = sequence[0];
+                int next = sequence[0];
 
-                if (skan.AnimationName != actions[mv])
+                if (skan.AnimationName != actions[next])
                 {
                     if (clear) skan.skeleton.SetToSetupPose();
                     skan.AnimationState.SetEmptyAnimations(0);
@@ -82,7 +82,7 @@ public class Character : ChainableScript
 
                     try
                     {
-                        skan.AnimationState.SetAnimation(0, actions[mv], true);
+                        skan.AnimationState.SetAnimation(0, actions[next], true);
                     }
                     catch(Exception e)
                     {
@@ -426,8 +426,8 @@ public class Character : ChainableScript
     {
         if (force || !stop)
         {
-            int ms = UnityEngine.Random.Range(0, danceMoves.Length);
-            Act(danceMoves[ms], true, false, false);
+            int move = UnityEngine.Random.Range(0, danceMoves.Length);
+            Act(danceMoves[move], true, false, false);
         }
 
         // Setting dancing makes every animation completion choose another random move.

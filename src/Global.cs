@@ -260,19 +260,19 @@ public class Global : MonoBehaviour
 
     public static void PlayMusic(AudioClip clip=null, bool loop=true) {
         if (musicAudio != null) {
-            bool a = clip != null;
-            bool b = musicAudio.clip != null;
+            bool hasNew = clip != null;
+            bool hasLoaded = musicAudio.clip != null;
 
             // The clip is only swapped when the new one has a different name or none was loaded;
             // the same clip is just played again, and a null clip stops music.
-            if ((a && b && (musicAudio.clip.name != clip.name)) || (a && (!b))) {
+            if ((hasNew && hasLoaded && (musicAudio.clip.name != clip.name)) || (hasNew && (!hasLoaded))) {
                 musicAudio.clip = clip;
 		        musicAudio.loop = loop;
 		        
                 if (music) {
                     musicAudio.Play();
                 }
-            } else if (a) {
+            } else if (hasNew) {
    		        if (music) {
                     musicAudio.Play();
                 }
@@ -322,18 +322,18 @@ public class Global : MonoBehaviour
 
     public static bool LoadNarrations () {
     	try {
-	     	List<UserNarration> un = new List<UserNarration>();
+	     	List<UserNarration> narrations = new List<UserNarration>();
     		// Always three slots, named from folders 1 to 3.
-    		while (un.Count < 3) {
+    		while (narrations.Count < 3) {
 	    		UserNarration nNarr = new UserNarration();
-	    		un.Add(nNarr);
+	    		narrations.Add(nNarr);
     		}
 
-			for (int i = 0; i < un.Count; i++) {
-            	un[i].name = RecordManager.FindFolder((i+1));
+			for (int i = 0; i < narrations.Count; i++) {
+            	narrations[i].name = RecordManager.FindFolder((i+1));
 			}
 
-			userNarration = un;
+			userNarration = narrations;
 		} catch {
 			return false;
 		}

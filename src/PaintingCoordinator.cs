@@ -78,13 +78,13 @@ public class PaintingCoordinator : Coordinator {
             // Action ids start at 2 for the first painting, one per painting index.
             character.Act(which + 2, true, false, true); // 2 is ACT_HAPPY
             paintingSounds.Play(which);
-            var whichp = 0;
+            var voiceOffset = 0;
             if (Global.character == 1)
             {
-                whichp = 3;
+                voiceOffset = 3;
             }
             // The second character's voice lines start at offset 3.
-            playerSounds.Play(whichp + which);
+            playerSounds.Play(voiceOffset + which);
         }
     }
 

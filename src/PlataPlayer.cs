@@ -20,10 +20,10 @@ public class PlataPlayer : ChainableScript
     }
 
     /// <summary>
-    /// how indexes animations. With clear, tracks fade to empty over 0.1 seconds and are cleared
+    /// which indexes animations. With clear, tracks fade to empty over 0.1 seconds and are cleared
     /// before the new animation starts.
     /// </summary>
-    public void Act(int how, bool loop = true, bool clear = false)
+    public void Act(int which, bool loop = true, bool clear = false)
     {
         // Looked up here as well in case Act runs before Awake.
         if (skan == null)
@@ -36,7 +36,7 @@ public class PlataPlayer : ChainableScript
             skan.AnimationState.SetEmptyAnimations(0.1f);
             skan.AnimationState.ClearTracks();
         }
-        skan.AnimationState.SetAnimation(0, animations[how], loop);
+        skan.AnimationState.SetAnimation(0, animations[which], loop);
     }
 
     /// <summary>

@@ -306,9 +306,9 @@ public class Record : MonoBehaviour {
             listening = false;
 
             // The position is read before End so that it reflects how much was actually captured.
-            int n = Microphone.GetPosition(null);
+            int position = Microphone.GetPosition(null);
             Microphone.End(device);
-            Trim(asrc, n);
+            Trim(asrc, position);
 
         } else {
 

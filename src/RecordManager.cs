@@ -15,7 +15,7 @@ public class RecordManager : MonoBehaviour {
     /// </summary>
     public static string root = "";
 
-    private static AudioSource adst = null;
+    private static AudioSource playback = null;
     private static string current = null;
     private static bool busy = false;
     private static int lastPage = 0;
@@ -127,24 +127,24 @@ public class RecordManager : MonoBehaviour {
                     // Remembered so Load can replay the same file without reading it again.
                     loadedURI = path;
 
-                    if (adst == null) {
-                        adst = gameObject.AddComponent<AudioSource>();
-                        adst.playOnAwake = false;
-                        adst.loop = false;
+                    if (playback == null) {
+                        playback = gameObject.AddComponent<AudioSource>();
+                        playback.playOnAwake = false;
+                        playback.loop = false;
                     }
 
                     clip = DownloadHandlerAudioClip.GetContent(www);
 
-                    adst.clip = clip;
+                    playback.clip = clip;
                     // Playback starts only when narration is enabled in the settings.
                     if (play && Global.dialog) {
-                        adst.Play();
+                        playback.Play();
                     }
                 }
 
             } catch (Exception e) {
                 Debug.LogWarningFormat("{0}@RecordManager.LoadAudio: {1}", e.GetType().Name, e.Message);
-                adst.clip = null;
+                playback.clip = null;
                 lastPage = 0;
                 loadedURI = "";
                 busy = false;
@@ -181,10 +181,10 @@ public class RecordManager : MonoBehaviour {
     /// <summary> Load audio of current folder, for a given page </summary>
     public void Load(int page, bool play = true) {
 
-        if (adst == null) {
-            adst = gameObject.AddComponent<AudioSource>();
-            adst.playOnAwake = false;
-            adst.loop = false;
+        if (playback == null) {
+            playback = gameObject.AddComponent<AudioSource>();
+            playback.playOnAwake = false;
+            playback.loop = false;
         }
 
         if (page < 1) {
@@ -195,15 +195,15 @@ public class RecordManager : MonoBehaviour {
 
             if (busy) {
                 StopAllCoroutines();
-                adst.Stop();
+                playback.Stop();
                 busy = false;
             }
             lastPage = page;
 
             // update audio clip
             if ((getURI(page) != loadedURI)) {
-                if (adst.clip != null) {
-                    adst.clip = null;
+                if (playback.clip != null) {
+                    playback.clip = null;
                 }
 
                 StartCoroutine(LoadAudio(page, play));
@@ -211,7 +211,7 @@ public class RecordManager : MonoBehaviour {
             // no update needed but just play
             else {
                 if (play && Global.dialog) {
-                    adst.Play();
+                    playback.Play();
                 }
             }
 
@@ -224,9 +224,9 @@ public class RecordManager : MonoBehaviour {
 
     /// <summary>Stop any record playing</summary>
     public static void Clear() {
-        if (adst != null) {
-            adst.Stop();
-            adst.clip = null;
+        if (playback != null) {
+            playback.Stop();
+            playback.clip = null;
         }
         lastPage = 0;
         loadedURI = "";
@@ -241,8 +241,8 @@ public class RecordManager : MonoBehaviour {
     }
 
     public void Silence() {
-        if (adst != null && adst.isPlaying) {
-            adst.Stop();
+        if (playback != null && playback.isPlaying) {
+            playback.Stop();
         }
 
     }
@@ -256,9 +256,9 @@ public class RecordManager : MonoBehaviour {
         }
 
         try {
-            string data = Path.Combine(Path.Combine(root, current), page + ".wav");
-            SavWav.Save(data, asrc.clip);
-            Debug.LogFormat("RecordManager.Save({0}): Saved to {1}", page, data);
+            string file = Path.Combine(Path.Combine(root, current), page + ".wav");
+            SavWav.Save(file, asrc.clip);
+            Debug.LogFormat("RecordManager.Save({0}): Saved to {1}", page, file);
             return true;
         } catch (Exception e) {
             Debug.LogWarningFormat("{0}@RecordManager.Save({1}): {2}", e.GetType().Name, page, e.Message);
@@ -276,11 +276,11 @@ public class RecordManager : MonoBehaviour {
         }
         try {
 
-            var folder = Path.Combine(Path.Combine(root, current), page + ".wav");
+            var file = Path.Combine(Path.Combine(root, current), page + ".wav");
             // File.Delete does not throw for a missing file, so this also returns true when there
             // was nothing to delete.
-            File.Delete(folder);
-            Debug.LogFormat("RecordManager.Delete({0}): Deleted {1}", page, folder);
+            File.Delete(file);
+            Debug.LogFormat("RecordManager.Delete({0}): Deleted {1}", page, file);
             return true;
         } catch (Exception e) {
             Debug.LogWarningFormat("{0}@RecordManager.Delete({1}): {2}", e.GetType().Name, page, e.Message);

@@ -98,12 +98,12 @@ public class Storytelling : MonoBehaviour {
 				if (found < 0) {
 					fullText = text;
 				} else {
-					string text2 = text.Substring(0,found+3);
-					string text3 = Global.checkText(text2,forceLines);
-					if (dialog.text == text3) {
+					string shortText = text.Substring(0,found+3);
+					string paddedText = Global.checkText(shortText,forceLines);
+					if (dialog.text == paddedText) {
 						fullText = text;
 					} else {
-						fullText = text3;
+						fullText = paddedText;
 					}
 				}
 			}			

@@ -175,7 +175,7 @@ public class Character : ChainableScript
             mouse.y += 2.6f;
             mouse.z = pS.transform.position.z;
 
-            float ang = (float)(180 / Math.PI) * Mathf.Atan2(mouse.y, mouse.x);
+            float ang = Mathf.Rad2Deg * Mathf.Atan2(mouse.y, mouse.x);
             if (ang < 0) ang += 360;
             if (ang > 360) ang -= 360;
 

@@ -75,7 +75,7 @@ public class P8_Coordinator : Coordinator {
         else if (phase == 2)
         {
             playerCH.enabled = true;
-            playerCH.TargetedPlay(new Vector3(5f, 1.5f), 1 /*ACT_WALK*/, false);
+            playerCH.TargetedPlay(new Vector3(5f, 1.5f), (int)Character.Action.WALK, false);
             pungiSound.Play();
             // Started by name so the float argument is boxed; the call re-enters CompletedAction
             // and moves to phase 3.
@@ -91,7 +91,7 @@ public class P8_Coordinator : Coordinator {
             snakeSounds.Play();
             playerCH.StopPlaying(-1);
             playerCH.delay = 0.2f;
-            playerCH.Act(new[] {2 /*ACT_HAPPY*/, 3 /*ACT_SAD*/}, true, true, true);
+            playerCH.Act(new[] {(int)Character.Action.HAPPY, (int)Character.Action.SAD}, true, true, true);
             StartCoroutine("PlayAfter", 1f);
             plsc.Enhance();
         }

@@ -46,7 +46,7 @@ public class PaintingCoordinator : Coordinator {
         {
             if (!Global.pause)
             {
-                character.Act((int)(Character.Action.WALK), false, false, true);
+                character.Act((int)Character.Action.WALK, false, false, true);
                 busy = true;
             }
             return;
@@ -75,8 +75,8 @@ public class PaintingCoordinator : Coordinator {
         }
         if (which >= 0)
         {
-            // Action ids start at 2 for the first painting, one per painting index.
-            character.Act(which + 2, true, false, true); // 2 is ACT_HAPPY
+            // Action ids start at HAPPY for the first painting, one per painting index.
+            character.Act((int)Character.Action.HAPPY + which, true, false, true);
             paintingSounds.Play(which);
             var voiceOffset = 0;
             if (Global.character == 1)

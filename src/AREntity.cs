@@ -67,8 +67,7 @@ public class AREntity : MonoBehaviour
             touchCount++;
         }
         // A touch that stays down counts on every frame, so the frame counter alone sets the rate.
-        int len = Input.touchCount;
-        if ( (len > 0 || Input.GetMouseButtonDown(0)) && touchCount >= minTouchTime)
+        if ((Input.touchCount > 0 || Input.GetMouseButtonDown(0)) && touchCount >= minTouchTime)
         {
             touchCount = 0;
             int animIndex = Random.Range(0, animations.Length);

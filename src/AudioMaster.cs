@@ -170,9 +170,7 @@ public class AudioMaster : MonoBehaviour {
 			}
 		} else {
 			if (this.narration != null) {
-				if (this.narration != null) {
-					this.narration.mute = !active;
-				}
+				this.narration.mute = !active;
 			}
 		}
 

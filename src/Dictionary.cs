@@ -17,7 +17,7 @@ public class Dictionary : MonoBehaviour
     public float descFontSize = 36f;
     public float subjfontSize = 44f;
 
-    UnityEngine.Vector2 lastScreenSize = UnityEngine.Vector2.zero;
+    Vector2 lastScreenSize = Vector2.zero;
 
     public Text subject;
     public Text description;
@@ -151,7 +151,7 @@ public class Dictionary : MonoBehaviour
         next.SetActive(current < tab.Length-1);
 
         subject.text = subjList[current];
-        description.text = Story.getDescription(Global.language, subjList[current]); ;
+        description.text = Story.getDescription(Global.language, subjList[current]);
 
         //custom GOs for further descriptions
         if (current < descGO.Length && descGO[current] != null)

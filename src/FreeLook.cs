@@ -52,8 +52,6 @@ public class FreeLook : MonoBehaviour
         start = Time.time;
 
         inputMode = 0;
-
-        inputMode = 0;
         StartCoroutine(GlowAfter(delay));
     }
 
@@ -90,7 +88,7 @@ public class FreeLook : MonoBehaviour
             if (ct.phase == TouchPhase.Moved)
             {
                 Vector2 deltaP = new Vector2(ct.position.x, ct.position.y) - dragStart;
-                float deltaX = deltaP.x / (Camera.main.scaledPixelWidth);
+                float deltaX = deltaP.x / Camera.main.scaledPixelWidth;
                 float deltaY = deltaP.y / Camera.main.scaledPixelHeight;
                 if (Mathf.Abs(deltaX) > deadzone)
                 {
@@ -140,8 +138,8 @@ public class FreeLook : MonoBehaviour
 
             if (dragging)
             {
-                rotX = -(speed) * (deltaX - dragStart.x) / Time.deltaTime;
-                rotY = (speed) * (deltaY - dragStart.y) / Time.deltaTime;
+                rotX = -speed * (deltaX - dragStart.x) / Time.deltaTime;
+                rotY = speed * (deltaY - dragStart.y) / Time.deltaTime;
 
                 // When the axis delta matches the baseline, motion has stopped, so rotation is
                 // zeroed and the baseline reset.
@@ -202,20 +200,20 @@ public class FreeLook : MonoBehaviour
             // Arrow keys override any drag rotation set earlier this frame.
             if (leftKey)
             {
-                rotX = -(speed) * Time.deltaTime;
+                rotX = -speed * Time.deltaTime;
             }
             else if (rightKey)
             {
-                rotX = (speed) * Time.deltaTime;
+                rotX = speed * Time.deltaTime;
             }
 
             if (upKey)
             {
-                rotY = -(speed) * Time.deltaTime;
+                rotY = -speed * Time.deltaTime;
             }
             else if (downKey)
             {
-                rotY = (speed) * Time.deltaTime;
+                rotY = speed * Time.deltaTime;
             }
         }
 

@@ -128,9 +128,7 @@ public class Global : MonoBehaviour
             currentRatio = 0.90f*currentRatioHeight;
         }
 
-        int realSize = Mathf.FloorToInt(target * currentRatio);
-
-        return realSize;
+        return Mathf.FloorToInt(target * currentRatio);
     }
 
     /// <summary>
@@ -199,11 +197,9 @@ public class Global : MonoBehaviour
     }
 
     public static int GetLanguageId () {
-    	string target = language;
-
         try {
             for (int i = 0; i < _Global.Languages.Length; i++) {
-            	if (_Global.Languages[i] == target) {
+            	if (_Global.Languages[i] == language) {
             		return i;
             	}
             }
@@ -325,12 +321,11 @@ public class Global : MonoBehaviour
 	     	List<UserNarration> narrations = new List<UserNarration>();
     		// Always three slots, named from folders 1 to 3.
     		while (narrations.Count < 3) {
-	    		UserNarration nNarr = new UserNarration();
-	    		narrations.Add(nNarr);
+	    		narrations.Add(new UserNarration());
     		}
 
 			for (int i = 0; i < narrations.Count; i++) {
-            	narrations[i].name = RecordManager.FindFolder((i+1));
+            	narrations[i].name = RecordManager.FindFolder(i+1);
 			}
 
 			userNarration = narrations;

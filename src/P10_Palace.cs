@@ -37,7 +37,7 @@ public class P10_Palace : MonoBehaviour {
         working = true;
         // Lerp only approaches its target, so the loop ends 0.05 short of it instead of waiting
         // for exact equality, and the final positions are then set directly.
-        while (dir ? top.transform.position.y > (1.85f) : top.transform.position.y < (topStart.y - 0.05f))
+        while (dir ? top.transform.position.y > 1.85f : top.transform.position.y < (topStart.y - 0.05f))
         {
             // Each frame moves a fraction deltaTime*speed of the remaining gap; at speed 2 and 60
             // fps that is about 3.3% per frame.
@@ -46,7 +46,7 @@ public class P10_Palace : MonoBehaviour {
             // others are forced to zero.
             top.transform.SetPositionAndRotation(new Vector3(0f, y1), Quaternion.identity);
 
-            y1 = Mathf.Lerp(bottom.transform.position.y, dir ? -(0.6f) : bottomStart.y, Time.deltaTime * speed);
+            y1 = Mathf.Lerp(bottom.transform.position.y, dir ? -0.6f : bottomStart.y, Time.deltaTime * speed);
             bottom.transform.SetPositionAndRotation(new Vector3(0f, y1), Quaternion.identity);
             
 

@@ -42,7 +42,7 @@ public class P10_Party : Coordinator {
         {
             // Within 0.1 of x = -1.8 the player is first snapped to a fixed spot, though the
             // position is overwritten a few lines below.
-            if (Mathf.Abs((-1.8f) - player.transform.position.x) < 0.1f)
+            if (Mathf.Abs(-1.8f - player.transform.position.x) < 0.1f)
             {
                 player.transform.SetPositionAndRotation(new Vector3(-1.8f, -2.92f), Quaternion.identity);
             }

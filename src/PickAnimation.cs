@@ -11,14 +11,14 @@ public class PickAnimation : MonoBehaviour {
         if (Global.character == 0)
         {
             wi.walk = "walk_raj";
-            pp.animations = new System.Collections.Generic.List<string> {
+            pp.animations = new List<string> {
                 "walk_raj", "jump_raj", "glow_raj"
             };
         }
         else
         {
             wi.walk = "walk_meera";
-            pp.animations = new System.Collections.Generic.List<string> {
+            pp.animations = new List<string> {
                 "walk_meera", "jump_meera", "glow_meera"
             };
         }

@@ -359,7 +359,7 @@ public class Record : MonoBehaviour {
         // Waits for most of the clip, then polls every 0.1 s so the play icon resets when playback
         // ends.
         yield return new WaitForSeconds(asrc.clip.length - 1);
-        while ((true)) {
+        while (true) {
             if (!asrc.isPlaying) {
                 playButton.sprite = playOff;
                 break;

@@ -201,7 +201,7 @@ public class RecordManager : MonoBehaviour {
             lastPage = page;
 
             // update audio clip
-            if ((getURI(page) != loadedURI)) {
+            if (getURI(page) != loadedURI) {
                 if (playback.clip != null) {
                     playback.clip = null;
                 }

@@ -153,7 +153,7 @@ public class StartPage : MonoBehaviour
         }
         else
         {
-            newVal = value == 0 ? false : true;
+            newVal = value != 0;
         }
 
         if (newVal != Global.dialog)
@@ -292,13 +292,10 @@ public class StartPage : MonoBehaviour
     {
         if (accept == true)
         {
-            if (accept == true)
-            {
-                RecordManager.DeleteFolder(Global.userNarration[targetPage - 1].name);
-                // After deleting, the selection falls back to the narrator.
-                SetNarration(0);
-                startPanel.SetActive(true);
-            }
+            RecordManager.DeleteFolder(Global.userNarration[targetPage - 1].name);
+            // After deleting, the selection falls back to the narrator.
+            SetNarration(0);
+            startPanel.SetActive(true);
         }
         confirm.SetActive(false);
     }

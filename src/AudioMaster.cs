@@ -133,7 +133,7 @@ public class AudioMaster : MonoBehaviour {
 				if (s != null) {
 					s.Mute(!active);
 				} else {
-					Debug.Log("AudioMaster.Set: Undefined Sound");
+					Debug.Log("AudioMaster.SetSounds: Undefined Sound");
 				}
 			}
 		}
@@ -143,7 +143,7 @@ public class AudioMaster : MonoBehaviour {
 				if (s != null) {
 					s.Mute(!active);
 				} else {
-					Debug.Log("AudioMaster.Set: Undefined Sounds");
+					Debug.Log("AudioMaster.SetSounds: Undefined Sounds");
 				}
 			}
 		}

@@ -191,7 +191,7 @@ public class Global : MonoBehaviour
         try {
             return _Global.Languages.Length;
         } catch {
-            Debug.LogError("Exception@CountCharacters");
+            Debug.LogError("Exception@CountLanguages");
             return -1;
         }
     }
@@ -215,7 +215,7 @@ public class Global : MonoBehaviour
         try {
             return _Global.Characters[character];
         } catch (Exception e) {
-            Debug.LogWarningFormat("{0}@Global.getText(): {1}", e.GetType().Name, e.Message);
+            Debug.LogWarningFormat("{0}@Global.getModel(): {1}", e.GetType().Name, e.Message);
             return null;
         }
     }

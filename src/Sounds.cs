@@ -35,7 +35,7 @@ public class Sounds : MonoBehaviour {
         }
 
         if (clip == null) {
-            Debug.LogWarning("Missing@Sound.Play");
+            Debug.LogWarning("Missing@Sounds.Play");
             return;
         }
 
@@ -64,7 +64,7 @@ public class Sounds : MonoBehaviour {
         }
 
         if (clip == null) {
-            Debug.LogWarning("Missing@Sound.Play");
+            Debug.LogWarning("Missing@Sounds.PlayRandom");
             return;
         }
 

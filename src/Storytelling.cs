@@ -64,7 +64,7 @@ public class Storytelling : MonoBehaviour {
 				dialog.text = fullText;
 			}
 		} catch {
-			Debug.Log("Exception@Storytelling.Continue");
+			Debug.Log("Exception@Storytelling.Start");
 		}
 	}
 

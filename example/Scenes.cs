@@ -54,6 +54,17 @@ public static class Scenes
         return button;
     }
 
+    /// <summary>The Global object of the Home scene, with its RecordManager.</summary>
+    public static Global MakeGlobal(params GameObject[] characters)
+    {
+        Global global = Make("Global", null, typeof(RecordManager)).AddComponent<Global>();
+        global.Names = new[] { "Rajesh", "Meera" };
+        global.Languages = new[] { "pt", "en" };
+        global.Characters = characters;
+        global.soundClip = Clip("click");
+        return global;
+    }
+
     public static Camera MainCamera()
     {
         Camera camera = Add<Camera>("Main Camera");
@@ -132,12 +143,7 @@ public class HomeScene
         var home = new HomeScene();
         Scenes.MainCamera();
 
-        GameObject go = Scenes.Make("Global", null, typeof(RecordManager));
-        home.global = go.AddComponent<Global>();
-        home.global.Names = new[] { "Rajesh", "Meera" };
-        home.global.Languages = new[] { "pt", "en" };
-        home.global.Characters = new GameObject[0];
-        home.global.soundClip = Scenes.Clip("click");
+        home.global = Scenes.MakeGlobal();
 
         home.music = Scenes.Music();
         home.menu = Scenes.Add<Menu>("Menu");

@@ -53,18 +53,6 @@ public abstract class SceneTest
         return skan;
     }
 
-    /// <summary>The Global object of the Home scene, with its RecordManager.</summary>
-    protected static Global MakeGlobal(params GameObject[] characters)
-    {
-        GameObject go = Make("Global", null, typeof(RecordManager));
-        Global global = go.AddComponent<Global>();
-        global.Names = new[] { "Rajesh", "Meera" };
-        global.Languages = new[] { "pt", "en" };
-        global.Characters = characters;
-        global.soundClip = Clip("click");
-        return global;
-    }
-
     /// <summary>Track 0's animation of the skeleton on the object or under it.</summary>
     protected static string Anim(Component c)
     {
